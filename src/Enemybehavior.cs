@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class Enemybehavior : MonoBehaviour {
+
+    BunnyController bunny;
+    Collider2D colibox;
+
+    // Use this for initialization
+    void Start () {
+
+        colibox = gameObject.GetComponent<Collider2D>();
+        // Finds the first BunnyController in the scene, once, when this object starts.
+        bunny = FindObjectOfType<BunnyController>();
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+    private void OnCollisionEnter2D(Collision2D col)
+    {
+
+       
+        
+        
+    }
+}
