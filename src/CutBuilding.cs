@@ -28,6 +28,7 @@ public class CutBuilding : MonoBehaviour
 
     void Cut()
     {
+        StartCoroutine(Cor_Cut());
     }
 
 

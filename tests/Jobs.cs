@@ -122,6 +122,26 @@ public class Jobs
     }
 
     [Fact]
+    public void BuildingIsCutInTwoWithWallsAndGroundStrips()
+    {
+        Engine.Load("v");
+        Engine.Run(1.1f);
+        Transform[] pieces = All("building");
+        Assert.Equal(2, pieces.Length);
+        Assert.Empty(All("roof"));
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.Same(All("platform(Clone)").Single(), pieces[i].parent);
+            Assert.Equal(2, pieces[i].GetComponent<MeshFilter>().mesh.bounds.size.x, 3);
+            Assert.Equal(i == 0, pieces[i].GetComponent<Rigidbody2D>() != null);
+            Transform[] parts = All("New Game Object").Where(t => t.parent == pieces[i]).ToArray();
+            Assert.Equal(new[] { LayerMask.NameToLayer("Enemy"), LayerMask.NameToLayer("Ground") }, parts.Select(p => p.gameObject.layer));
+            Assert.Equal(pieces[i].position + new Vector3(-1.5f + 2 * i, 3), parts[0].position);
+            Assert.Equal(pieces[i].position + new Vector3(-1 + 2 * i, 5.5f), parts[1].position);
+        }
+    }
+
+    [Fact]
     public void EnemySpawnerFollowsItsCurveAndSwingsInItsRange()
     {
         Engine.Load("v");
