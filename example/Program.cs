@@ -16,7 +16,7 @@ public static class Program
         for (string line; !Engine.quit && (line = System.Console.ReadLine()) != null; Status())
         {
             string[] word = line.Trim().Split(' ');
-            TouchControls touch = Object.FindObjectOfType<TouchControls>();
+            var touch = Object.FindObjectOfType<TouchControls>();
             if (word[0] == "tap" || word[0] == "space")
             {
                 Engine.Frame(tap: word[0] == "tap", space: word[0] == "space");
@@ -45,7 +45,7 @@ public static class Program
     static void Status()
     {
         string player = "none";
-        BunnyController bunny = Object.FindObjectOfType<BunnyController>();
+        var bunny = Object.FindObjectOfType<BunnyController>();
         if (bunny != null)
         {
             Vector3 at = bunny.transform.position;

@@ -12,14 +12,14 @@ public static class Scenes
     {
         if (name == "Title")
         {
-            MenuController menu = new GameObject("menu").AddComponent<MenuController>();
+            var menu = new GameObject("menu").AddComponent<MenuController>();
             Button("play", menu.StartGame);
             Button("chars", menu.CharSel);
         }
         else if (name == "Charui")
         {
-            CharacterSelector selector = new GameObject("selector").AddComponent<CharacterSelector>();
-            Puntos puntos = new GameObject("puntos").AddComponent<Puntos>();
+            var selector = new GameObject("selector").AddComponent<CharacterSelector>();
+            var puntos = new GameObject("puntos").AddComponent<Puntos>();
             puntos.k = puntos.gameObject.AddComponent<Text>();
             puntos.notenough = Sound(puntos.gameObject, "notenough");
             Button("pick 0", () => selector.ChooseCharacter(0));
@@ -30,7 +30,7 @@ public static class Scenes
         }
         else if (name == "v")
         {
-            ScoreManager score = new GameObject("score").AddComponent<ScoreManager>();
+            var score = new GameObject("score").AddComponent<ScoreManager>();
             score.scoreText = score.gameObject.AddComponent<Text>();
             score.highscoreText = new GameObject("top").AddComponent<Text>();
             score.pointspersecond = 10;
@@ -42,20 +42,20 @@ public static class Scenes
             GameObject floor = Box2D("floor", 0, -1, 30, 1, false);
             floor.layer = LayerMask.NameToLayer("Ground");
             floor.AddComponent<MoveLeft>();
-            Recycler recycler = floor.AddComponent<Recycler>();
+            var recycler = floor.AddComponent<Recycler>();
             recycler.startpoint = Make("floor start", 5, -1).transform;
             recycler.endpoint = Make("floor end", -5, -1).transform;
 
             GameObject platform = Box2D("platform", 0, 0, 1, 1, true);
             platform.AddComponent<MoveLeft>();
-            GameObject building = new GameObject("building");
+            var building = new GameObject("building");
             building.transform.SetParent(platform.transform);
             building.AddComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { new Vector3(-2, 0), new Vector3(2, 0), new Vector3(-2, 6), new Vector3(2, 6) }, triangles = new[] { 0, 2, 1, 1, 2, 3 } };
             building.AddComponent<BoxCollider>();
-            GameObject roof = new GameObject("roof");
+            var roof = new GameObject("roof");
             roof.transform.SetParent(building.transform);
             building.AddComponent<CutBuilding>().objectsToDestroy = new[] { roof };
-            SpawnerEdificio buildings = Make("building spawner", 30, -0.5f).AddComponent<SpawnerEdificio>();
+            var buildings = Make("building spawner", 30, -0.5f).AddComponent<SpawnerEdificio>();
             buildings.theplatforms = new[] { Engine.Prefab(platform) };
             buildings.spawnRate = 2;
 
@@ -64,16 +64,16 @@ public static class Scenes
             enemy.AddComponent<Enemybehavior>();
             enemy.AddComponent<MoveLeft>();
             GameObject enemies = Make("enemy spawner", 35, 0);
-            PrefabSpawner spawner = enemies.AddComponent<PrefabSpawner>();
+            var spawner = enemies.AddComponent<PrefabSpawner>();
             spawner.prefabtospawn = Engine.Prefab(enemy).transform;
             spawner.spawncurve = new AnimationCurve(new Keyframe(0, 4), new Keyframe(1, 2));
             spawner.theplatforms = new GameObject[0];
-            SpawnerY swing = enemies.AddComponent<SpawnerY>();
+            var swing = enemies.AddComponent<SpawnerY>();
             swing.yCenter = 0.5f;
 
             Box2D("left edge", -25, 2.5f, 1, 25, true).AddComponent<Destroy2D>();
             Box2D("pit", 0, -20, 200, 1, true).AddComponent<DestroyOnHit>();
-            BoxCollider deep = Make("deep pit", 0, -30).AddComponent<BoxCollider>();
+            var deep = Make("deep pit", 0, -30).AddComponent<BoxCollider>();
             deep.size = new Vector3(200, 1, 10);
             deep.isTrigger = true;
             deep.gameObject.AddComponent<Destroy3d>();
@@ -100,14 +100,14 @@ public static class Scenes
 
     static GameObject Make(string name, float x, float y)
     {
-        GameObject g = new GameObject(name);
+        var g = new GameObject(name);
         g.transform.position = new Vector3(x, y);
         return g;
     }
 
     static GameObject Box2D(string name, float x, float y, float width, float height, bool isTrigger)
     {
-        BoxCollider2D box = Make(name, x, y).AddComponent<BoxCollider2D>();
+        var box = Make(name, x, y).AddComponent<BoxCollider2D>();
         box.size = new Vector2(width, height);
         box.isTrigger = isTrigger;
         return box.gameObject;
@@ -115,7 +115,7 @@ public static class Scenes
 
     static AudioSource Sound(GameObject g, string clip)
     {
-        AudioSource source = g.AddComponent<AudioSource>();
+        var source = g.AddComponent<AudioSource>();
         source.clip = new AudioClip { name = clip };
         return source;
     }
@@ -124,7 +124,7 @@ public static class Scenes
     {
         GameObject player = Box2D(name, 0, 0, 1, 1, false);
         player.tag = "Player";
-        BunnyController bunny = player.AddComponent<BunnyController>();
+        var bunny = player.AddComponent<BunnyController>();
         player.AddComponent<Rigidbody2D>().gravityScale = 5;
         player.AddComponent<Animator>();
         bunny.jumpsfx = Sound(player, "jump");

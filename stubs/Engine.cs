@@ -123,14 +123,14 @@ public static class Engine
 
     static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> copies)
     {
-        GameObject copy = new GameObject(source.name) { layer = source.layer, tag = source.tag };
+        var copy = new GameObject(source.name) { layer = source.layer, tag = source.tag };
         copy.transform.SetParent(parent);
         copy.transform.local = source.transform.local;
         copies[source] = copy;
         copies[source.transform] = copy.transform;
         foreach (Component c in source.components.Skip(1))
         {
-            Component clone = (Component)c.Clone();
+            var clone = (Component)c.Clone();
             clone.gameObject = copy;
             copies[c] = clone;
             copy.components.Add(clone);
@@ -168,7 +168,7 @@ public static class Engine
             float before = t.position.y;
             t.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
             // A falling body whose own collider comes down onto a solid one stops and stays on it.
-            Collider2D own = body.GetComponent<Collider2D>();
+            var own = body.GetComponent<Collider2D>();
             foreach (Shape ground in shapes.Where(s => s is Collider2D && s != own && !s.isTrigger))
             {
                 if (own != null && own.enabled && body.velocity.y <= 0 && Touch(own, ground) && before - own.size.y / 2 >= Top(ground) - 0.01f)
@@ -184,7 +184,7 @@ public static class Engine
             foreach (Shape b in shapes.Skip(i + 1))
             {
                 Shape a = shapes[i];
-                if (a.enabled && b.enabled && a.gameObject != b.gameObject && (a is Collider2D) == (b is Collider2D) && Touch(a, b) && now.Add((a, b)) && !contacts.Contains((a, b)))
+                if (a.enabled && b.enabled && (a is Collider2D) == (b is Collider2D) && Touch(a, b) && now.Add((a, b)) && !contacts.Contains((a, b)))
                 {
                     Enter(a, b);
                     Enter(b, a);

@@ -9,7 +9,7 @@ public class MeshCut
     // The victim keeps the side behind the normal and comes first; a new object beside it holds the other side.
     public static GameObject[] Cut(GameObject victim, Vector3 anchorPoint, Vector3 normalDirection)
     {
-        MeshFilter filter = victim.GetComponent<MeshFilter>();
+        var filter = victim.GetComponent<MeshFilter>();
         Vector3 anchor = anchorPoint - victim.transform.position;
         List<Vector3> behind = new(), ahead = new();
         for (int i = 0; i < filter.mesh.triangles.Length; i += 3)
@@ -18,7 +18,7 @@ public class MeshCut
             Clip(triangle, anchor, normalDirection * -1, behind);
             Clip(triangle, anchor, normalDirection, ahead);
         }
-        GameObject other = new GameObject(victim.name);
+        var other = new GameObject(victim.name);
         other.transform.position = victim.transform.position;
         filter.mesh = Build(behind);
         other.AddComponent<MeshFilter>().mesh = Build(ahead);

@@ -265,7 +265,7 @@ public class Mesh : Object
 
     public Bounds bounds
     {
-        get { return new Bounds { size = new Vector3(vertices.Max(v => v.x) - vertices.Min(v => v.x), vertices.Max(v => v.y) - vertices.Min(v => v.y), vertices.Max(v => v.z) - vertices.Min(v => v.z)) }; }
+        get { return new Bounds { size = new Vector3(vertices.Max(v => v.x) - vertices.Min(v => v.x), vertices.Max(v => v.y) - vertices.Min(v => v.y)) }; }
     }
 }
 
@@ -277,9 +277,9 @@ public class MeshFilter : Component
 public class Rigidbody2D : Component
 {
     public Vector2 velocity;
-    public float mass = 1, gravityScale = 1;
+    public float gravityScale = 1;
 
-    public void AddForce(Vector2 force) => velocity += force * (Time.fixedDeltaTime / mass);
+    public void AddForce(Vector2 force) => velocity += force * Time.fixedDeltaTime;
 }
 
 // Colliders are axis-aligned boxes centred on their transform; Shape is what the 2D and 3D ones share here.
