@@ -39,7 +39,7 @@ public class BunnyController : MonoBehaviour {
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        if (collision.collider.gameObject.layer == LayerMask.NameToLayer("Enemy"))
+        if (collision.collider.gameObject.layer == LayerMask.NameToLayer("Enemy") && !buttonpressed)
         {
             
             // Spawning, scrolling and scoring are all disabled so the world freezes behind the

@@ -21,9 +21,10 @@ public class Enemybehavior : MonoBehaviour {
 
     private void OnCollisionEnter2D(Collision2D col)
     {
-
-       
-        
-        
+        // An attacking bunny destroys the enemy it touches.
+        if (col.gameObject.CompareTag("Player") && bunny.buttonpressed)
+        {
+            Destroy(gameObject);
+        }
     }
 }

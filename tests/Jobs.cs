@@ -71,8 +71,8 @@ public class Jobs
         Engine.Load("v");
         Find<SpawnerEdificio>().enabled = Find<PrefabSpawner>().enabled = false;
         Engine.Run(0.2f);
-        BunnyController bunny = Find<BunnyController>();
-        Rigidbody2D body = bunny.GetComponent<Rigidbody2D>();
+        var bunny = Find<BunnyController>();
+        var body = bunny.GetComponent<Rigidbody2D>();
         float push = bunny.bunnyjumpforce * Time.fixedDeltaTime, fall = 9.81f * body.gravityScale * Time.fixedDeltaTime;
         Engine.Frame(tap: true, overUI: true);
         Assert.Equal(0, body.velocity.y);
@@ -95,8 +95,8 @@ public class Jobs
     {
         Engine.Load("v");
         Engine.Run(4);
-        BunnyController bunny = Find<BunnyController>();
-        ScoreManager score = Find<ScoreManager>();
+        var bunny = Find<BunnyController>();
+        var score = Find<ScoreManager>();
         Assert.True(bunny.GetComponent<Animator>().GetBool("bunnyhurt"));
         Assert.Equal(0, score.scoreCount);
         Assert.False(score.scoreincreasing || score.enabled || Find<SpawnerEdificio>().enabled || Object.FindObjectsOfType<MoveLeft>().Any(m => m.enabled));
@@ -109,10 +109,31 @@ public class Jobs
     }
 
     [Fact]
+    public void AttackOnTheGroundDestroysEnemiesAndTheBunnyLives()
+    {
+        Engine.Load("v");
+        Engine.Run(0.1f);
+        var touch = Find<TouchControls>();
+        var bunny = Find<BunnyController>();
+        Transform enemy = All("enemy(Clone)").Single();
+        touch.AButton();
+        Assert.True(bunny.buttonpressed && bunny.GetComponent<Animator>().GetBool("marepoto"));
+        Assert.Equal(new[] { "mare" }, Engine.played);
+        Engine.Run(3.8f);
+        Assert.DoesNotContain(enemy, Object.FindObjectsOfType<Transform>());
+        Assert.False(bunny.GetComponent<Animator>().GetBool("bunnyhurt"));
+        touch.Aunpressed();
+        Assert.False(bunny.buttonpressed || bunny.GetComponent<Animator>().GetBool("marepoto"));
+        Engine.Frame(tap: true);
+        touch.AButton();
+        Assert.False(bunny.buttonpressed);
+    }
+
+    [Fact]
     public void BuildingSpawnerPlacesPlatformsAtOnceAndAfterItsDelay()
     {
         Engine.Load("v");
-        SpawnerEdificio spawner = Find<SpawnerEdificio>();
+        var spawner = Find<SpawnerEdificio>();
         Engine.Frame();
         Assert.Equal(spawner.transform.position.x, All("platform(Clone)").Single().position.x);
         Engine.Run(spawner.spawnRate - 0.05f);
@@ -145,8 +166,8 @@ public class Jobs
     public void EnemySpawnerFollowsItsCurveAndSwingsInItsRange()
     {
         Engine.Load("v");
-        PrefabSpawner spawner = Find<PrefabSpawner>();
-        SpawnerY swing = Find<SpawnerY>();
+        var spawner = Find<PrefabSpawner>();
+        var swing = Find<SpawnerY>();
         Engine.Frame();
         Assert.Equal(spawner.transform.position.x, All("enemy(Clone)").Single().position.x);
         float[] y = Enumerable.Range(1, (int)(spawner.spawncurve.Evaluate(0) / Time.fixedDeltaTime) - 3).Select(i => { Engine.Frame(); return spawner.transform.position.y; }).ToArray();
