@@ -1,5 +1,5 @@
-// The start: reads commands, one a line, turns them into taps and button presses on the scene that
-// is loaded, and prints one status line after each. The README lists the commands.
+// The start: turns commands read one a line (see the README) into taps and button presses, and
+// prints one status line after each.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;

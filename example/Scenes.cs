@@ -1,6 +1,5 @@
-// The host's part, which Unity's scenes would hold: builds Title, Charui and v in code, with plain
-// values that make a playable run. Placeholder art: the building is a blank 4 by 6 quad, pivot at its
-// bottom centre.
+// The host's part: builds the scenes Title, Charui and v in code, with values that make a playable
+// run. Placeholder art: the building is a blank 4 by 6 quad, pivot at its bottom centre.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -39,7 +38,7 @@ public static class Scenes
             new GameObject("touch").AddComponent<TouchControls>();
             new GameObject("events").AddComponent<EventSystem>();
 
-            GameObject floor = Box2D("floor", 0, -1, 30, 1, false);
+            GameObject floor = Box2D("floor", 0, -1, 30, 1);
             floor.layer = LayerMask.NameToLayer("Ground");
             floor.AddComponent<MoveLeft>();
             var recycler = floor.AddComponent<Recycler>();
@@ -59,7 +58,7 @@ public static class Scenes
             buildings.theplatforms = new[] { Engine.Prefab(platform) };
             buildings.spawnRate = 2;
 
-            GameObject enemy = Box2D("enemy", 0, 0, 1, 1, false);
+            GameObject enemy = Box2D("enemy", 0, 0, 1, 1);
             enemy.layer = LayerMask.NameToLayer("Enemy");
             enemy.AddComponent<Enemybehavior>();
             enemy.AddComponent<MoveLeft>();
@@ -105,7 +104,7 @@ public static class Scenes
         return g;
     }
 
-    static GameObject Box2D(string name, float x, float y, float width, float height, bool isTrigger)
+    static GameObject Box2D(string name, float x, float y, float width, float height, bool isTrigger = false)
     {
         var box = Make(name, x, y).AddComponent<BoxCollider2D>();
         box.size = new Vector2(width, height);
@@ -122,7 +121,7 @@ public static class Scenes
 
     static GameObject Player(string name)
     {
-        GameObject player = Box2D(name, 0, 0, 1, 1, false);
+        GameObject player = Box2D(name, 0, 0, 1, 1);
         player.tag = "Player";
         var bunny = player.AddComponent<BunnyController>();
         player.AddComponent<Rigidbody2D>().gravityScale = 5;

@@ -23,11 +23,9 @@ public static class Engine
 
     public static void Load(string name)
     {
-        objects.ForEach(g => g.live = false);
         objects.Clear();
         invokes.Clear();
         routines.Clear();
-        contacts.Clear();
         pending = null;
         build(scene = name);
     }

@@ -263,10 +263,7 @@ public class Mesh : Object
     public Vector3[] vertices;
     public int[] triangles;
 
-    public Bounds bounds
-    {
-        get { return new Bounds { size = new Vector3(vertices.Max(v => v.x) - vertices.Min(v => v.x), vertices.Max(v => v.y) - vertices.Min(v => v.y)) }; }
-    }
+    public Bounds bounds => new Bounds { size = new Vector3(vertices.Max(v => v.x) - vertices.Min(v => v.x), vertices.Max(v => v.y) - vertices.Min(v => v.y)) };
 }
 
 public class MeshFilter : Component
@@ -282,7 +279,7 @@ public class Rigidbody2D : Component
     public void AddForce(Vector2 force) => velocity += force * Time.fixedDeltaTime;
 }
 
-// Colliders are axis-aligned boxes centred on their transform; Shape is what the 2D and 3D ones share here.
+// Colliders are axis-aligned boxes centred on their transform.
 public abstract class Shape : Behaviour
 {
     public bool isTrigger;
