@@ -24,7 +24,6 @@ public class ScoreManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        scoreCount += pointspersecond * Time.deltaTime;
         if (scoreincreasing)
         {
             scoreCount += pointspersecond * Time.deltaTime;  

@@ -66,6 +66,23 @@ public class Jobs
     }
 
     [Fact]
+    public void ScoreRisesByPointsPerSecondAndTheBestIsSaved()
+    {
+        PlayerPrefs.SetFloat("Top", 12);
+        Engine.Load("v");
+        Engine.Frame();
+        var score = Find<ScoreManager>();
+        Assert.Equal("TOP: 12mts", score.highscoreText.text);
+        Engine.Run(1.24f);
+        Assert.Equal(1.26f * score.pointspersecond, score.scoreCount, 3);
+        Assert.Equal("13mts | TOP: 13mts", score.scoreText.text + " | " + score.highscoreText.text);
+        Assert.Equal(score.scoreCount, PlayerPrefs.GetFloat("Top"));
+        score.scoreincreasing = false;
+        Engine.Frame();
+        Assert.Equal(1.26f * score.pointspersecond, score.scoreCount, 3);
+    }
+
+    [Fact]
     public void TapsJumpTwiceUntilGroundGivesThemBack()
     {
         Engine.Load("v");
