@@ -65,7 +65,7 @@ public static class Scenes
             GameObject enemies = Make("enemy spawner", 35, 0);
             var spawner = enemies.AddComponent<PrefabSpawner>();
             spawner.prefabtospawn = Engine.Prefab(enemy).transform;
-            spawner.spawncurve = new AnimationCurve(new Keyframe(0, 4), new Keyframe(1, 2));
+            spawner.spawncurve = AnimationCurve.Linear(0, 4, 1, 2);
             spawner.theplatforms = new GameObject[0];
             var swing = enemies.AddComponent<SpawnerY>();
             swing.yCenter = 0.5f;

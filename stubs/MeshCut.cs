@@ -1,5 +1,5 @@
 // A working replacement for the mesh cutter that CutBuilding calls: it splits a mesh by a plane,
-// clipping the triangles that cross it (transforms have no rotation or scale here).
+// clipping the triangles that cross it.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

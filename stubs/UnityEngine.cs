@@ -21,8 +21,8 @@ public class Object
     }
 
     public static void Destroy(Object obj) => Engine.dead.Add((GameObject)obj);
-    public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-    public static T[] FindObjectsOfType<T>() where T : Object { return Engine.objects.SelectMany(g => g.components.OfType<T>()).ToArray(); }
+    public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+    public static T[] FindObjectsOfType<T>() where T : Object => Engine.objects.SelectMany(g => g.components.OfType<T>()).ToArray();
     internal Object Clone() => (Object)MemberwiseClone();
 }
 
@@ -192,7 +192,7 @@ public static class Application
 
 public static class LayerMask
 {
-    static List<string> names = new List<string> { "Default" };
+    static List<string> names = new() { "Default" };
 
     public static int NameToLayer(string layerName)
     {
@@ -204,31 +204,19 @@ public static class LayerMask
     }
 }
 
-public struct Keyframe
-{
-    public float time, value;
-
-    public Keyframe(float time, float value) { this.time = time; this.value = value; }
-}
-
 public class AnimationCurve
 {
-    Keyframe[] keys;
+    float timeStart, valueStart, timeEnd, valueEnd;
 
-    public AnimationCurve(params Keyframe[] keys) => this.keys = keys;
+    public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+    {
+        return new AnimationCurve { timeStart = timeStart, valueStart = valueStart, timeEnd = timeEnd, valueEnd = valueEnd };
+    }
 
-    // Linear between its keys, and flat before the first and past the last.
+    // Straight from start to end, and flat before the start and past the end.
     public float Evaluate(float time)
     {
-        for (int i = 1; i < keys.Length; i++)
-        {
-            if (time < keys[i].time)
-            {
-                Keyframe a = keys[i - 1], b = keys[i];
-                return time <= a.time ? a.value : a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
-            }
-        }
-        return keys[keys.Length - 1].value;
+        return valueStart + (valueEnd - valueStart) * Math.Clamp((time - timeStart) / (timeEnd - timeStart), 0, 1);
     }
 }
 
@@ -236,8 +224,8 @@ public class Animator : Behaviour
 {
     Dictionary<string, object> values;
 
-    public void SetBool(string name, bool value) => (values ??= new Dictionary<string, object>())[name] = value;
-    public void SetFloat(string name, float value) => (values ??= new Dictionary<string, object>())[name] = value;
+    public void SetBool(string name, bool value) => (values ??= new())[name] = value;
+    public void SetFloat(string name, float value) => (values ??= new())[name] = value;
     public bool GetBool(string name) => values?.GetValueOrDefault(name) is true;
     public float GetFloat(string name) => values?.GetValueOrDefault(name) as float? ?? 0;
 }
