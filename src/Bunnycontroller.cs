@@ -155,7 +155,7 @@ public class BunnyController : MonoBehaviour {
 
             // Jumps fire on release, and presses over UI elements are ignored so tapping a button
             // does not also jump.
-            if (Input.GetButtonUp("Fire1") && jumpleft > 0 && !EventSystem.current.IsPointerOverGameObject())
+            if (Input.GetButtonUp("Fire1") && jumpleft > 0 && !EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
             {
 
                 

@@ -19,7 +19,8 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
         public static EventSystem current => FindObjectOfType<EventSystem>();
-        public bool IsPointerOverGameObject() => Engine.overUI;
+        // Taps are touches of finger 0; the mouse (-1) is never over the UI.
+        public bool IsPointerOverGameObject(int pointerId = -1) => Engine.overUI && pointerId == 0;
     }
 }
 

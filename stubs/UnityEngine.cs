@@ -171,6 +171,13 @@ public static class Input
 {
     public static bool GetButtonUp(string buttonName) => buttonName == "Fire1" && Engine.tap;
     public static bool GetKeyDown(KeyCode key) => key == KeyCode.Space && Engine.space;
+    public static int touchCount => Engine.tap ? 1 : 0;
+    public static Touch GetTouch(int index) => new();
+}
+
+public struct Touch
+{
+    public int fingerId;
 }
 
 public static class PlayerPrefs
