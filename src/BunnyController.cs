@@ -28,12 +28,12 @@ public class BunnyController : MonoBehaviour {
     public AudioSource deathsfx;
     public AudioSource ceci;
     public AudioSource maresfx;
-    private GoogleMobileAds.Api.InterstitialAd interstitial;
+    private InterstitialAd interstitial;
     /// <summary>
     /// Jumps left before the next Ground contact, which resets this to 2.
     /// </summary>
     int jumpleft = 2;
-    private TouchControls touchi;
+    private TouchControls touchControls;
     public bool buttonpressed;
     Button butoncin;
 
@@ -45,13 +45,13 @@ public class BunnyController : MonoBehaviour {
             // Spawning, scrolling and scoring are all disabled so the world freezes behind the
             // falling bunny.
             thescoremanager.scoreincreasing = false;
-            foreach (SpawnerEdificio spawnington in FindObjectsOfType<SpawnerEdificio>())
+            foreach (SpawnerEdificio spawner in FindObjectsOfType<SpawnerEdificio>())
             {
-                spawnington.enabled = false;
+                spawner.enabled = false;
             }
-            foreach (MoveLeft moveLefting in FindObjectsOfType<MoveLeft>())
+            foreach (MoveLeft mover in FindObjectsOfType<MoveLeft>())
             {
-                moveLefting.enabled = false;
+                mover.enabled = false;
             }
             foreach (ScoreManager scores in FindObjectsOfType<ScoreManager>())
             {
@@ -112,7 +112,7 @@ public class BunnyController : MonoBehaviour {
         thescoremanager = FindObjectOfType<ScoreManager>();
         // The ad is requested at the start of the run so it has time to load before the run ends.
         RequestInterstitial();
-        touchi = FindObjectOfType<TouchControls>();
+        touchControls = FindObjectOfType<TouchControls>();
         
 
     }
@@ -127,12 +127,10 @@ public class BunnyController : MonoBehaviour {
     }
 
     private void RequestInterstitial() {
-        string ads_id = "YOUR_AD_UNIT_ID";
-        interstitial = new InterstitialAd(ads_id);
+        interstitial = new InterstitialAd("YOUR_AD_UNIT_ID");
         // Each closed ad requests a fresh one so a later show can find one loaded.
         interstitial.OnAdClosed += Interstitial_OnAdClosed;
-        AdRequest request = new AdRequest.Builder().Build();
-        interstitial.LoadAd(request);
+        interstitial.LoadAd(new AdRequest.Builder().Build());
       
        
     }
