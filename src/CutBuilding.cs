@@ -36,7 +36,7 @@ public class CutBuilding : MonoBehaviour
     IEnumerator Cor_Cut()
     {
         // Splits the building with a vertical plane through its position.
-        pieces = MeshCut.Cut(this.gameObject, transform.position, Vector3.right);
+        pieces = MeshCut.Cut(gameObject, transform.position, Vector3.right);
 
         foreach (var item in objectsToDestroy)
         {
@@ -54,7 +54,7 @@ public class CutBuilding : MonoBehaviour
             emptyGO.transform.position = transform.position + Vector3.up * (height / 2) + Vector3.left * (width / 2) + Vector3.right * 0.5f + Vector3.right * (width / 2) * i;
             emptyGO.transform.SetParent(item.transform);
             BoxCollider2D bc2d = emptyGO.AddComponent<BoxCollider2D>();
-            bc2d.size = new Vector3(0.5f, height - 1);
+            bc2d.size = new Vector2(0.5f, height - 1);
             emptyGO.layer = LayerMask.NameToLayer("Enemy");
 
 
@@ -65,7 +65,7 @@ public class CutBuilding : MonoBehaviour
             emptyGO2.transform.position = transform.position + Vector3.left * (width / 4) + Vector3.right * (i * width / 2) + Vector3.up * height + Vector3.down * 0.5f;
 
             BoxCollider2D bc2d2 = emptyGO2.AddComponent<BoxCollider2D>();
-            bc2d2.size = new Vector3(width / 2, 1);
+            bc2d2.size = new Vector2(width / 2, 1);
 
             emptyGO2.transform.SetParent(item.transform);
             emptyGO2.layer = LayerMask.NameToLayer("Ground");

@@ -6,8 +6,8 @@ public class Destroy2D : MonoBehaviour
     /// <summary>
     /// Destroys any object whose 2D collider enters this trigger.
     /// </summary>
-    private void OnTriggerEnter2D(Collider2D cul)
+    private void OnTriggerEnter2D(Collider2D other)
     {
-        Destroy(cul.gameObject);
+        Destroy(other.gameObject);
     }
 }

@@ -8,7 +8,7 @@ public class Enemybehavior : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        colibox = gameObject.GetComponent<Collider2D>();
+        colibox = GetComponent<Collider2D>();
         // Finds the first BunnyController in the scene, once, when this object starts.
         bunny = FindObjectOfType<BunnyController>();
 

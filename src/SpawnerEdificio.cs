@@ -21,11 +21,11 @@ public class SpawnerEdificio : MonoBehaviour
         // nextspawn starts at 0, so a platform spawns on the first frame.
         if (Time.time>nextspawn)
         {
-            platformSelector = UnityEngine.Random.Range(0, theplatforms.Length);
+            platformSelector = Random.Range(0, theplatforms.Length);
             Instantiate(theplatforms[platformSelector], transform.position, Quaternion.identity);
             // The next gap lies between spawnRate and spawnRate + randomDelay, so 1 to 2 seconds
             // with the defaults.
-            nextspawn = Time.time + spawnRate + UnityEngine.Random.Range(0f, randomDelay);//Este spawnrate establecera cada el tiempo en el que aparecera.
+            nextspawn = Time.time + spawnRate + Random.Range(0f, randomDelay);//Este spawnrate establecera cada el tiempo en el que aparecera.
         }
     }
 }
