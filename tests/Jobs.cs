@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/JOBS.md, each on a scene as the example builds it, driven by frames and input.
+// One test a job of the game, each on a scene as the example builds it, driven by frames and input.
 public class Jobs
 {
     readonly StringWriter output = new StringWriter();
